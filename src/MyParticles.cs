@@ -68,7 +68,7 @@ public class MyParticles : MonoBehaviour
         {
             // The int overload excludes the maximum, so each batch tries 4 or 5 particles.
             int coinsNumber = UnityEngine.Random.Range(4, 6);
-            for (int i = 0; i < coinsNumber; i++)
+            for (int i = 0; i < coinsNumber && number > 0; i++)
             {
                 if (!particles[counter].gameObject.active)
                 {
