@@ -2,7 +2,6 @@
 // and does what the player and the device would. All that it prints is computed by src/ (and the
 // stand-ins of stubs/ write their own lines).
 using System;
-using System.Linq;
 using SelbeDor;
 using UnityEngine;
 using UnityEngine.UI;
