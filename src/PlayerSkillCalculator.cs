@@ -17,6 +17,10 @@ public class PlayerSkillCalculator : MonoBehaviour {
 	void Start () {
 		GameManager.OnSessionSummary += recalculatePlayerSkill;
 	}
+
+	void OnDestroy () {
+		GameManager.OnSessionSummary -= recalculatePlayerSkill;
+	}
 	
 	public void recalculatePlayerSkill(){
 

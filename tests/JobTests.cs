@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using SelbeDor;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,8 +19,6 @@ public class JobTests
     public JobTests()
     {
         EngineHost.Clear();
-        // Destroyed calculators of earlier tests stay subscribed to the static event.
-        typeof(GameManager).GetField("OnSessionSummary", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Console.SetOut(log);
     }
 
@@ -206,6 +203,10 @@ public class JobTests
     [InlineData(1f, 0.5f, 0.9f, 20, 1f)]
     public void SessionSummaryUpdatesPlayerSkill(float skillRatio, float distanceRatio, float skill, int distance, float expected)
     {
+        // A calculator of an earlier scene, destroyed, no longer takes part.
+        var earlier = new GameObject("PlayerSkill").AddComponent<PlayerSkillCalculator>();
+        Frames(1);
+        UnityEngine.Object.Destroy(earlier.gameObject);
         var calculator = new GameObject("PlayerSkill").AddComponent<PlayerSkillCalculator>();
         EngineHost.Set(calculator, "playerSkillRatio", skillRatio);
         EngineHost.Set(calculator, "sessionDistanceRatio", distanceRatio);
