@@ -28,7 +28,7 @@ public class PlayerSkillCalculator : MonoBehaviour {
 		sessionDistance = Mathf.Clamp(sessionDistance,0, maxSessionDistance);
 
 		// The clamp above keeps this within 0–1; 15 of 20 gives 0.75.
-		float percentageSessionDistance = (float)sessionDistance / (float)maxSessionDistance;
+		float percentageSessionDistance = (float)sessionDistance / maxSessionDistance;
 		float playerSkill = PlayerPrefsAdapter.PlayerSkill;
 
 		// Weights need not sum to 1, hence the clamp below; e.g. 0.5*0.4 + 0.75*0.5 = 0.575.

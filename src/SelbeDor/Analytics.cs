@@ -176,8 +176,7 @@ namespace SelbeDor
 
             public static void LogEvent(string categoryName, string actionName, int value)
             {
-                string label = LabelName;
-                googleAnalyticsV3.LogEvent(buildEvent().SetEventCategory(categoryName).SetEventAction(actionName).SetEventLabel(label).SetEventValue(value));
+                googleAnalyticsV3.LogEvent(buildEvent().SetEventCategory(categoryName).SetEventAction(actionName).SetEventLabel(LabelName).SetEventValue(value));
             }
 
             public static void LogEvent(string categoryName, string actionName)
