@@ -61,10 +61,10 @@ public class MyParticles : MonoBehaviour
     /// </summary>
     IEnumerator Spawning(int number)
     {
-        bool stopSpawning = true;
+        bool keepSpawning = true;
         int counter = 0;
         // Stops when number particles have been shown or the pool runs out, whichever comes first.
-        while (number > 0 && stopSpawning)
+        while (number > 0 && keepSpawning)
         {
             // The int overload excludes the maximum, so each batch tries 4 or 5 particles.
             int coinsNumber = UnityEngine.Random.Range(4, 6);
@@ -78,7 +78,7 @@ public class MyParticles : MonoBehaviour
                 }
                 if (counter >= particles.Count)
                 {
-                    stopSpawning = false;
+                    keepSpawning = false;
                     break;
                 }
             }
